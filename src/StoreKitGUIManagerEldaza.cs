@@ -108,6 +108,8 @@ public class StoreKitGUIManagerEldaza : MonoBehaviour
 			GoogleIAB.purchaseProduct(sku,sHow); 
 			GoogleIABManager.purchaseSucceededEvent -= VSuccessful;
 			GoogleIABManager.purchaseSucceededEvent += VSuccessful;
+			GoogleIABManager.purchaseFailedEvent -= VFailed;
+			GoogleIABManager.purchaseFailedEvent += VFailed;
 			Debug.Log("Eldaza Started Purchase of Product : "+ sku);
 			
 		}
