@@ -8,7 +8,7 @@ public static class ChartboostAndroid
 	// Set by a test: the network has no ad to cache.
 	public static bool noAds;
 	public static int shown;
-	public static List<string> cached = new List<string>();
+	public static HashSet<string> cached = new HashSet<string>();
 
 	public static void init(string appId, string appSignature, bool shouldRequestInterstitialsInFirstSession)
 	{
@@ -20,7 +20,7 @@ public static class ChartboostAndroid
 
 	public static void cacheInterstitial(string location)
 	{
-		if (!noAds && !cached.Contains(location))
+		if (!noAds)
 			cached.Add(location);
 	}
 

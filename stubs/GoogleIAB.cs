@@ -68,7 +68,7 @@ public static class GoogleIAB
 {
 	// Set only by a test's own call: then purchases succeed and the products are owned.
 	public static bool pays;
-	public static List<string> owned = new List<string>();
+	public static HashSet<string> owned = new HashSet<string>();
 
 	public static void init(string key)
 	{
@@ -101,8 +101,7 @@ public static class GoogleIAB
 			MonoBehaviour.QueueMessage(delegate { GoogleIABManager.purchaseFailed("The purchase of " + sku + " was not paid"); });
 			return;
 		}
-		if (!owned.Contains(sku))
-			owned.Add(sku);
+		owned.Add(sku);
 		MonoBehaviour.QueueMessage(delegate { GoogleIABManager.purchaseSucceeded(Purchase(sku)); });
 	}
 
