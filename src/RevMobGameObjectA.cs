@@ -6,7 +6,7 @@ using UnityEngine;
 public class RevMobGameObjectA : MonoBehaviour
 {
 	private int temp;
-	private bool chikoo;
+	private bool interstitialRequested;
 	private float counting = 0.1f;
 
 	void Start ()
@@ -17,15 +17,15 @@ public class RevMobGameObjectA : MonoBehaviour
 	
 		RevAdsDisplayA();
 
-		chikoo=false;
+		interstitialRequested=false;
 		PlayerPrefs.SetInt("Revmob",1);
 		PlayerPrefs.Save();
 
 	}
 
-	void charting()
+	void RequestInterstitial()
 	{
-		chikoo=true;
+		interstitialRequested=true;
 		ChartboostAndroid.cacheInterstitial("AlrovanDefault");
 	}
 
@@ -36,14 +36,14 @@ public class RevMobGameObjectA : MonoBehaviour
 	{	
 		if (PlayerPrefs.GetInt("Revmob") == 44) {
 			PlayerPrefs.SetInt("Revmob", 1);
-			charting ();
+			RequestInterstitial ();
 		}
 
-		if(chikoo==true)
+		if(interstitialRequested==true)
 		{
 			if (ChartboostAndroid.hasCachedInterstitial ("AlrovanDefault")) {
 				ChartboostAndroid.showInterstitial ("AlrovanDefault");
-				chikoo=false;
+				interstitialRequested=false;
 			} else {
 				ChartboostAndroid.cacheInterstitial ("AlrovanDefault");
 			}
