@@ -102,10 +102,8 @@ public class StoreKitGUIManagerEldaza : MonoBehaviour
 	{
 		if(skus != null && skus.Length > 0)
 		{
-			int abb=productInd;
-			string sku = skus[abb];
-			string sHow=skusST[abb];
-			GoogleIAB.purchaseProduct(sku,sHow); 
+			string sku = skus[productInd];
+			GoogleIAB.purchaseProduct(sku,skusST[productInd]); 
 			GoogleIABManager.purchaseSucceededEvent -= VSuccessful;
 			GoogleIABManager.purchaseSucceededEvent += VSuccessful;
 			GoogleIABManager.purchaseFailedEvent -= VFailed;
