@@ -119,12 +119,12 @@ public class StoreKitGUIManagerEldaza : MonoBehaviour
 		Debug.Log("Android Billing is supported");
 	}
 	//Purchase2
-	private void VSuccessful(GooglePurchase v)
+	private void VSuccessful(GooglePurchase purchase)
 	{
-		productName= v.productId;
+		productName= purchase.productId;
 		PlayerPrefs.SetString("VManagement",productName);
 		PlayerPrefs.Save();
-		Debug.Log("Eldaza Successfully purchased product: "+ v.packageName +" and its Product ID is "+ v.productId);
+		Debug.Log("Eldaza Successfully purchased product: "+ purchase.packageName +" and its Product ID is "+ purchase.productId);
 		//Flurry Management
 		FlurryAndroid.logEvent(productName,false);
 		FlurryAndroid.logEvent("Purchased from Store",false);
@@ -137,10 +137,10 @@ public class StoreKitGUIManagerEldaza : MonoBehaviour
 	}
 
 	//Unsuccessful transaction
-	private void VFailed(string vF)
+	private void VFailed(string error)
 	{
 		//Fail Event management
-		Debug.Log("Failed to purchased product.Error message is as follows: "+vF);
+		Debug.Log("Failed to purchased product.Error message is as follows: "+error);
 		PlayerPrefs.SetInt("NoInt",4);
 		PlayerPrefs.Save();
 	}
