@@ -8,7 +8,7 @@ public class StoreKitGUIManagerEldaza : MonoBehaviour
 	private bool OnlyOnce;
 	private bool Restoring;
 
-	private string productName;
+	private string productId;
 
 	private string[] skus = {
 		"com.example.bikeracefreenew.coolbike",
@@ -29,7 +29,7 @@ public class StoreKitGUIManagerEldaza : MonoBehaviour
 		"com.example.bikeracefreenew.track91",
 	};
 
-	private string[] skusST = {
+	private string[] skuPayloads = {
 		"Buying a Cool Bike",
 		"Level Package 1",
 		"Level Package 2",
@@ -103,7 +103,7 @@ public class StoreKitGUIManagerEldaza : MonoBehaviour
 		if(skus != null && skus.Length > 0)
 		{
 			string sku = skus[productInd];
-			GoogleIAB.purchaseProduct(sku,skusST[productInd]); 
+			GoogleIAB.purchaseProduct(sku,skuPayloads[productInd]); 
 			GoogleIABManager.purchaseSucceededEvent -= VSuccessful;
 			GoogleIABManager.purchaseSucceededEvent += VSuccessful;
 			GoogleIABManager.purchaseFailedEvent -= VFailed;
@@ -121,12 +121,12 @@ public class StoreKitGUIManagerEldaza : MonoBehaviour
 	//Purchase2
 	private void VSuccessful(GooglePurchase purchase)
 	{
-		productName= purchase.productId;
-		PlayerPrefs.SetString("VManagement",productName);
+		productId= purchase.productId;
+		PlayerPrefs.SetString("VManagement",productId);
 		PlayerPrefs.Save();
 		Debug.Log("Eldaza Successfully purchased product: "+ purchase.packageName +" and its Product ID is "+ purchase.productId);
 		//Flurry Management
-		FlurryAndroid.logEvent(productName,false);
+		FlurryAndroid.logEvent(productId,false);
 		FlurryAndroid.logEvent("Purchased from Store",false);
 	}
 
@@ -158,7 +158,7 @@ public class StoreKitGUIManagerEldaza : MonoBehaviour
 		Debug.Log("queryInventorySucceededEvent and Restoring Started.....");
 		foreach (GooglePurchase purchaseData in purchases) 
 		{
-			ManagementOnly(purchaseData.productId);
+			UnlockProduct(purchaseData.productId);
 			Debug.Log("Eldaza Restore : " + purchaseData.ToString() + "\n\n" );
 		}
 		if(Restoring==true)
@@ -176,7 +176,7 @@ public class StoreKitGUIManagerEldaza : MonoBehaviour
 
 
 	//Product Identify Management
-	private void ManagementOnly(string productID)
+	private void UnlockProduct(string productID)
 	{	
 		if(productID=="com.example.bikeracefreenew.coolbike")
 		{
